@@ -19,7 +19,7 @@ void Report(string step)
 
 Report("title");
 Stages.title.OnClick_Stage1_Button();
-Host.Step(frame);
+Host.Step(frame, 2);
 Report("stage 1 button");
 Host.Press(KeyCode.D);
 Host.Step(frame, 30);

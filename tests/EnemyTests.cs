@@ -91,6 +91,7 @@ public class EnemyTests : Play
         Assert.Equal(1, Count("Bullet"));
         GameObject bullet = GameObject.FindGameObjectWithTag("Bullet");
         Near(new Vector3(600f, 0f, 0f), bullet.GetComponent<Rigidbody>().velocity);
+        Near(new Vector3(360f, 1f, 0f), bullet.transform.position);
         Host.Touch(bullet, cannon, Phase.Stay);
         Host.Step(0f);
         Assert.False(bullet == null);

@@ -102,6 +102,10 @@ public class PlayerTests : Play
         Assert.Equal(1f, Time.timeScale);
         Assert.DoesNotContain(Enumerable.Range(0, 3), i => box.transform.GetChild(i).gameObject.active);
         Assert.Equal("shoot3", Played(p).Last());
+        box.transform.position = p.transform.position + new Vector3(0f, 1.5f, 0f);
+        Click(1);
+        Click(0);
+        Near(new Vector3(10f, 10f, 0f), body.velocity);
     }
 
     [Fact]

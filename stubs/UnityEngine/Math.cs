@@ -46,7 +46,7 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) =>
             new Quaternion(Num.Quaternion.CreateFromYawPitchRoll(y * Deg, x * Deg, z * Deg));
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
-        public static Quaternion Inverse(Quaternion q) => new Quaternion(Num.Quaternion.Inverse(q.Sys));
+        internal static Quaternion Inverse(Quaternion q) => new Quaternion(Num.Quaternion.Inverse(q.Sys));
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t) =>
             new Quaternion(Num.Quaternion.Slerp(a.Sys, b.Sys, Math.Clamp(t, 0f, 1f)));
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t) =>
