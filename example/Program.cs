@@ -11,8 +11,8 @@ const float frame = 1f / 60f;
 
 void Report(string step)
 {
-    string hp = Stages.player == null ? "-" : Stages.player.GetComponent<player_control>().scoreText.text;
-    string level = Stages.player == null ? "-" : Stages.player.GetComponent<player_control>().Level.ToString();
+    player_control control = Stages.player == null ? null : Stages.player.GetComponent<player_control>();
+    string hp = control?.scoreText.text ?? "-", level = control?.Level.ToString() ?? "-";
     Console.WriteLine($"{step,-22} scene {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, {hp}, "
         + $"Level {level}, time scale {Time.timeScale}, box {Stages.box?.transform.position}, cat {(Stages.cat is null ? "-" : Stages.cat == null ? "gone" : "there")}");
 }

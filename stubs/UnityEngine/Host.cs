@@ -50,8 +50,8 @@ namespace UnityEngine
 
         public static void Press(KeyCode key) { held.Add(key); down.Add(key); }
         public static void Release(KeyCode key) { if (held.Remove(key)) up.Add(key); }
-        public static void PressButton(int button) => Press((KeyCode)(323 + button));
-        public static void ReleaseButton(int button) => Release((KeyCode)(323 + button));
+        public static void PressButton(int button) => Press(Input.Button(button));
+        public static void ReleaseButton(int button) => Release(Input.Button(button));
 
         // "A touches B": every active behaviour on both objects hears of it, with the other object.
         public static void Touch(GameObject a, GameObject b, Phase phase = Phase.Enter, bool trigger = false)
@@ -208,9 +208,10 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => Host.held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => Host.down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => Host.up.Contains(key);
-        public static bool GetMouseButton(int button) => GetKey((KeyCode)(323 + button));
-        public static bool GetMouseButtonDown(int button) => GetKeyDown((KeyCode)(323 + button));
-        public static bool GetMouseButtonUp(int button) => GetKeyUp((KeyCode)(323 + button));
+        public static bool GetMouseButton(int button) => GetKey(Button(button));
+        public static bool GetMouseButtonDown(int button) => GetKeyDown(Button(button));
+        public static bool GetMouseButtonUp(int button) => GetKeyUp(Button(button));
+        internal static KeyCode Button(int button) => (KeyCode)(323 + button);
     }
 }
 
