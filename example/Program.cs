@@ -12,8 +12,9 @@ const float frame = 1f / 60f;
 void Report(string step)
 {
     player_control control = Stages.player == null ? null : Stages.player.GetComponent<player_control>();
-    string hp = control?.scoreText.text ?? "-", level = control?.Level.ToString() ?? "-";
-    Console.WriteLine($"{step,-22} scene {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, {hp}, "
+    string hp = control?.scoreText.text ?? "-", level = control?.Level.ToString() ?? "-",
+        x = control?.transform.position.x.ToString("F2") ?? "-";
+    Console.WriteLine($"{step,-22} scene {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, player x {x}, {hp}, "
         + $"Level {level}, time scale {Time.timeScale}, box {Stages.box?.transform.position}, cat {(Stages.cat is null ? "-" : Stages.cat == null ? "gone" : "there")}");
 }
 

@@ -87,9 +87,6 @@ public class Boss1_face : MonoBehaviour
         else if (mode == 2)
         {
             Shot();
-            // count goes up every frame, not every shot. With bullet_num 3, mode 2 lasts three
-            // frames and usually fires nothing unless sec already exceeds attack_time.
-            count += 1;
             if (count >= bullet_num)
             {
                 eye.SetActive(false);
@@ -133,6 +130,7 @@ public class Boss1_face : MonoBehaviour
             // The shot is pushed toward world -x even though the face looks at the player.
             tmp_attack.GetComponent<Rigidbody>().AddForce(-attack_speed, 0f, 0f);
             sec = 0f;
+            count += 1;
         }
     }
 

@@ -89,6 +89,7 @@ public class EnemyTests : Play
         Host.Step(0.6f, 2);
         Assert.Equal(90f, cannon.transform.eulerAngles.y, 0.01);
         Assert.Equal(1, Count("Bullet"));
+        Host.Step(0.6f);
         GameObject bullet = GameObject.FindGameObjectWithTag("Bullet");
         Near(new Vector3(600f, 0f, 0f), bullet.GetComponent<Rigidbody>().velocity);
         Near(new Vector3(360f, 1f, 0f), bullet.transform.position);
@@ -122,8 +123,8 @@ public class EnemyTests : Play
         Host.Step(F);
         Assert.Equal(2f, agent.speed);
         Near(player.transform.position, agent.destination);
-        Assert.True(chaser.transform.position.x > 0f);
         Host.Step(F, 61);
+        Assert.True(chaser.transform.position.x > 0f);
         Assert.True(agent.destination.x < chaser.transform.position.x);
         player.transform.position = new Vector3(20f, 0f, 0f);
         Host.Step(F);
@@ -219,7 +220,9 @@ public class EnemyTests : Play
         Assert.True(rb.isKinematic);
         Assert.Equal(Vector3.zero, rb.velocity);
         player.transform.position = new Vector3(5f, 0f, 0f);
+        Host.Touch(g, player, Phase.Stay);
         Host.Step(F);
+        Assert.Equal(Vector3.zero, rb.velocity);
         player.transform.position = new Vector3(-5f, 0f, 0f);
         Host.Step(F);
         Assert.False(rb.isKinematic);
@@ -283,12 +286,12 @@ public class EnemyTests : Play
     {
         GameObject sword = Obj("Sword");
         sword.transform.position = new Vector3(0f, 0f, 5f);
-        sword.transform.eulerAngles = new Vector3(0f, 0f, 90f);
+        sword.transform.eulerAngles = new Vector3(90f, 0f, 0f);
         var rb = sword.AddComponent<Rigidbody>();
         sword.AddComponent<sord>().power = 2f;
-        Host.Step(1f);
-        Near(new Vector3(2f, 0f, 0f), rb.velocity);
-        Near(new Vector3(2f, 0f, 0f), sword.transform.position);
+        Host.Step(1f, 2);
+        Near(new Vector3(0f, 0f, -2f), rb.velocity);
+        Near(Vector3.zero, sword.transform.position);
     }
 
     [Fact]

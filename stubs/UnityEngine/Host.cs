@@ -71,17 +71,18 @@ namespace UnityEngine
             }
         }
 
-        // One frame of the given seconds, as Unity's loop runs it for these scripts.
+        // One frame of the given seconds, as Unity's loop runs it for these scripts: the physics
+        // step first, then Start and Update, so what Update writes is what the frame ends with.
         public static void Step(float seconds, int frames = 1)
         {
             for (int i = 0; i < frames; i++)
             {
                 Time.deltaTime = seconds * Time.timeScale;
                 clock += Time.deltaTime;
+                Physics(Time.deltaTime);
                 List<MonoBehaviour> behaviours = Live().SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
                 foreach (MonoBehaviour m in behaviours.Where(m => !m.started)) Begin(m);
                 foreach (MonoBehaviour m in behaviours.Where(m => m.gameObject.activeInHierarchy)) Send(m, "Update");
-                Physics(Time.deltaTime);
                 foreach (var timer in timers.Where(t => t.at <= clock).ToList())
                 {
                     timers.Remove(timer);
