@@ -145,6 +145,7 @@ public class EnemyTests : Play
     [Fact]
     public void Turret_yaws_to_the_player_fires_unparented_bullets_and_falls_with_all()
     {
+        Random.InitState(1);
         Obj("Player", 10f, 5f, "Player");
         GameObject all = Obj("Turret base"), turret = Obj("Turret", parent: all);
         var s = turret.AddComponent<Shot1>();
