@@ -45,9 +45,9 @@ public class Boss_Box : MonoBehaviour
         // The whole body turns toward the player every frame. Move then flattens the tilt so only
         // the y rotation remains.
         transform.LookAt(player.transform);
-        // Acts only while near the ground, so the boss does not take a new jump or walk order in
-        // mid-air.
-        if (transform.position.y < 0.5f)
+        // Acts only while near the ground and not rising, so the boss does not take a new jump or
+        // walk order in mid-air, nor jump again on the frames before it leaves the ground.
+        if (transform.position.y < 0.5f && rb.velocity.y <= 0.0f)
         {
             // The box is looked up by tag every frame. If no object tagged "Box" exists, this
             // throws.
@@ -79,16 +79,16 @@ public class Boss_Box : MonoBehaviour
     //真上に飛び上がる
     void Jump()
     {
-        // Jump force is the same upward push every time. Landing again under y 0.5 allows the next
-        // one.
-        rb.AddForce(0.0f, jump, 0.0f);
+        // Jump speed is the same upward launch every time, set once. Landing again under y 0.5
+        // allows the next one.
+        rb.velocity = new Vector3(rb.velocity.x, jump, rb.velocity.z);
         audioSource.PlayOneShot(sound_jump);
         if (transform.position.x > wall)
         {
-            rb.AddForce(-jump, 0.0f, 0.0f);
+            rb.velocity = new Vector3(-jump, jump, rb.velocity.z);
         }else if(transform.position.x < -wall)
         {
-            rb.AddForce(jump, 0.0f, 0.0f);
+            rb.velocity = new Vector3(jump, jump, rb.velocity.z);
         }
     }
     /// <summary>

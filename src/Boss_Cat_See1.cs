@@ -130,9 +130,9 @@ public class Boss_Cat_See1 : MonoBehaviour
     {
         attack_obj.SetActive(true);
         attack_obj1.SetActive(true);
-        // The dash force is applied at the player's position, not at the boss, so it adds torque
-        // as well as a push along world +z. The z pin in Update cancels the positional drift.
-        rb.AddForceAtPosition(dash * Vector3.forward, player.transform.position);
+        // The dash pushes toward the player, along the line to the player's position, so it adds
+        // no torque. It is scaled by the frame's time, so it does not grow with the frame rate.
+        rb.AddForceAtPosition(dash * Time.deltaTime * (player.transform.position - transform.position).normalized, player.transform.position, ForceMode.Impulse);
     }
 
     // ジャンプ

@@ -119,7 +119,7 @@ public class Ghost_BOSS : MonoBehaviour
     {
         // This is a spring-like force toward the player's x and the target height. With speed 20
         // and a gap of 2, the force is 40.
-        rb.AddForce(speed * (player.transform.position.x - transform.position.x), speed * (height - transform.position.y), 0f);
+        rb.AddForce(speed * Time.deltaTime * (player.transform.position.x - transform.position.x), speed * Time.deltaTime * (height - transform.position.y), 0f, ForceMode.Impulse);
         // The height only ever rises to match the player. It never falls back.
         if (player.transform.position.y > height) height = player.transform.position.y;
     }

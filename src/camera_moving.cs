@@ -25,12 +25,12 @@ public class camera_moving : MonoBehaviour
     void Update()
     {
         // A destroyed player reads as null here, and that reloads the stage. LoadScene takes
-        // effect later, so the code below still runs this frame.
+        // effect later, so the camera stops following until then.
         if(player == null)
         {
             SceneManager.LoadScene(stage);
         }
-        if(moving)
+        else if(moving)
         {
             vec_player = player.transform.position;
             vec_looking = target.transform.position;

@@ -76,6 +76,9 @@ public class player_control : MonoBehaviour
     {
         audioSource = GetComponent<AudioSource>();
         scene_name = SceneManager.GetActiveScene().name;
+        // A charge cut short by death or a scene load leaves time slowed, so each stage starts at
+        // normal speed.
+        Time.timeScale = 1;
         power = power_min;
         space_time_count = 0.0f;
         rb = GetComponent<Rigidbody>();
@@ -111,7 +114,7 @@ public class player_control : MonoBehaviour
                 this_pos = box.gameObject.transform.position;
                 // The force is normalized toward the nearest enemy. Magnitude is box_chase_speed *
                 // chase, so the box homes in during level 2 regardless of distance.
-                box.GetComponent<Rigidbody>().AddForce(box_chase_speed * (chase * (near_pos - this_pos) / Vector3.Distance(near_pos, this_pos)));
+                box.GetComponent<Rigidbody>().AddForce(box_chase_speed * Time.deltaTime * (chase * (near_pos - this_pos) / Vector3.Distance(near_pos, this_pos)), ForceMode.Impulse);
             }
         }else
         {

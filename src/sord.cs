@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// This pushes constantly along local down. The z pin keeps it on the 2D plane.
+/// This pushes constantly along local down, by the frame's time, so the push does not depend on the
+/// frame rate. The z pin keeps it on the 2D plane.
 /// </summary>
 public class sord : MonoBehaviour
 {
@@ -21,6 +22,6 @@ public class sord : MonoBehaviour
         // 垂直に移動させるようz軸を固定
         this.transform.position = new Vector3(transform.position.x, transform.position.y, 0f);
         // 地面に垂直に移動するよう相対
-        rb.AddRelativeForce(power * Vector3.down);
+        rb.AddRelativeForce(power * Time.deltaTime * Vector3.down, ForceMode.Impulse);
     }
 }

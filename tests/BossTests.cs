@@ -107,7 +107,8 @@ public class BossTests : Play
         Host.Step(F);
         Assert.Equal(new[] { "jump" }, Played(boss));
         Host.Step(F);
-        Assert.True(rb.velocity.y > 0f);
+        Assert.Equal(10f, rb.velocity.y);
+        Assert.Equal(new[] { "jump" }, Played(boss));
         boss.transform.position = new Vector3(50f, 0f, 0f);
         player.transform.position = new Vector3(52f, 0f, 0f);
         rb.velocity = Vector3.zero;
@@ -191,7 +192,8 @@ public class BossTests : Play
         Assert.Equal(1, fake.Mode);
         Assert.False(fake.attack_obj.active || fake.attack_obj1.active);
         Host.Step(0.6f);
-        Assert.True(real.GetComponent<Rigidbody>().velocity.z > 0f);
+        Vector3 dash = real.GetComponent<Rigidbody>().velocity;
+        Assert.True(dash.x > 0f && dash.z == 0f);
         Assert.Equal(0f, real.transform.position.z);
         Host.Step(0.6f, 3);
         Assert.Equal(1, fake.Mode);

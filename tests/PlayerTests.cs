@@ -144,12 +144,20 @@ public class PlayerTests : Play
         Assert.Equal(1f, p.GetComponent<Rigidbody>().velocity.y);
         Assert.Equal(2, Count("Damage"));
         Assert.Equal(new[] { "damage", "damage" }, Played(p));
+        Stages.Box(1f, 1.5f);
+        Click(1);
+        Host.PressButton(0);
+        Host.Step(F);
+        Assert.Equal(0.5f, Time.timeScale);
+        Host.Register("Stage", () => { loads++; Stages.Player(0f); });
         control.health = 0;
         Host.Touch(p, Obj("Cat", tag: "Enemy"));
         Assert.Equal(1, Count("Dead"));
         Host.Step(F);
         Assert.True(p == null);
         Assert.Equal(1, loads);
+        Host.Step(F);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]

@@ -4,19 +4,26 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    // Forces go into the velocity over the mass in the frame's physics step (Host.Step); no gravity.
+    public enum ForceMode { Force, Impulse }
+
+    // Forces (times the frame's time) and impulses go into the velocity over the mass in the next
+    // physics step (Host.Step); no gravity.
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public bool isKinematic;
         public float mass = 1f;
-        internal Vector3 force;
+        internal Vector3 force, impulse;
 
-        public void AddForce(Vector3 f) => force += f;
-        public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
+        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
+        {
+            if (mode == ForceMode.Impulse) impulse += f;
+            else force += f;
+        }
+        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
         // No torque: the body has no spin.
-        public void AddForceAtPosition(Vector3 f, Vector3 position) => AddForce(f);
-        public void AddRelativeForce(Vector3 f) => AddForce(transform.rotation * f);
+        public void AddForceAtPosition(Vector3 f, Vector3 position, ForceMode mode = ForceMode.Force) => AddForce(f, mode);
+        public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) => AddForce(transform.rotation * f, mode);
         public bool IsSleeping() => velocity == Vector3.zero;
     }
 

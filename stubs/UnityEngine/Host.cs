@@ -105,10 +105,10 @@ namespace UnityEngine
                 {
                     if (!rb.isKinematic)
                     {
-                        rb.velocity += rb.force / rb.mass * dt;
+                        rb.velocity += (rb.force * dt + rb.impulse) / rb.mass;
                         o.transform.position += rb.velocity * dt;
                     }
-                    rb.force = Vector3.zero;
+                    rb.force = rb.impulse = Vector3.zero;
                 }
                 NavMeshAgent agent = o.GetComponent<NavMeshAgent>();
                 if (agent is not null)
