@@ -107,7 +107,7 @@ public class Boss_Box : MonoBehaviour
             }else
             {
                 health -= 1;            
-                var spark = Instantiate(damage) as GameObject;
+                var spark = Instantiate(damage);
                 spark.transform.position = this.transform.position;
                 Destroy(spark, 1f);
             }
@@ -115,7 +115,7 @@ public class Boss_Box : MonoBehaviour
             if (health <= 0)
             {
                 // The death effect is never destroyed here, unlike the damage spark.
-                var spark = Instantiate(dead) as GameObject;      
+                var spark = Instantiate(dead);      
                 spark.transform.position = this.transform.position;
                 Destroy(this.gameObject);
                 // Killing the boss ends the stage by returning to the title screen.

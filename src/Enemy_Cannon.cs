@@ -64,14 +64,14 @@ public class Enemy_Cannon : MonoBehaviour
                 // Destroy is deferred to the end of the frame, so reading this transform on the
                 // next lines still works.
                 Destroy(this.gameObject);
-                var spark = Instantiate(dead_damage) as GameObject;
+                var spark = Instantiate(dead_damage);
                 spark.transform.position = this.transform.position;
                 Destroy(spark, 0.5f);
             }
             else
             {
                 health -= 1;            
-                var spark = Instantiate(damage) as GameObject;
+                var spark = Instantiate(damage);
                 spark.transform.position = this.transform.position;
                 Destroy(spark, 0.5f);
             }

@@ -89,14 +89,14 @@ public class Enemy_chase : MonoBehaviour
             if(health <= 1 || level == 3)
             {
                 Destroy(this.gameObject);
-                var spark = Instantiate(dead_damage) as GameObject;
+                var spark = Instantiate(dead_damage);
                 spark.transform.position = this.transform.position;
                 Destroy(spark, 0.5f);
             }
             else
             {
                 health -= 1;            
-                var spark = Instantiate(damage) as GameObject;
+                var spark = Instantiate(damage);
                 spark.transform.position = this.transform.position;
                 Destroy(spark, 0.5f);
             }

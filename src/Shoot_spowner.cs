@@ -30,7 +30,7 @@ public class shoot_spowner : MonoBehaviour
         if (time_count > speed)
         {
             // 発射
-            GameObject box_shoot = Instantiate(box, muzzle.transform);
+            Instantiate(box, muzzle.transform);
             // 待機時間リセット
             time_count = 0f;
         }

@@ -40,7 +40,7 @@ public class ghost : MonoBehaviour
         //箱から取られたとき
         if(box.transform.root != transform)
         {
-            var spark = Instantiate(damage) as GameObject;
+            var spark = Instantiate(damage);
             spark.transform.position = this.transform.position;
             Destroy(spark, 1f);
             Destroy(this.gameObject);

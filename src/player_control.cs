@@ -405,7 +405,7 @@ public class player_control : MonoBehaviour
             // while health is 0.
             if(health < 1)
             {
-                var spark = Instantiate(dead) as GameObject;
+                var spark = Instantiate(dead);
                 spark.transform.position = this.transform.position;
                 spark.transform.rotation = this.transform.rotation;
                 Destroy(this.gameObject);
@@ -419,7 +419,7 @@ public class player_control : MonoBehaviour
                 health -= 1;            
                 // Damage knockback replaces the velocity with a straight upward pop.
                 rb.velocity = new Vector3(0, dmg_jump, 0);
-                var spark = Instantiate(damage) as GameObject;
+                var spark = Instantiate(damage);
                 spark.transform.position = this.transform.position;
                 Destroy(spark, 1f);
             }

@@ -13,7 +13,7 @@ public class tower_block : MonoBehaviour
         if(collision.gameObject.tag == "Box")
         {
             Destroy(this.gameObject);
-            var spark = Instantiate(damage) as GameObject;
+            var spark = Instantiate(damage);
             spark.transform.position = this.transform.position;
             Destroy(this.gameObject);
         }
