@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// This is a one-way latch. Nothing shown ever sets isOn back to false.
+/// This is a one-way latch. Nothing ever sets isOn back to false.
 /// </summary>
 public class Arm_Switch : MonoBehaviour
 {

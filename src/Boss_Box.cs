@@ -21,7 +21,7 @@ public class Boss_Box : MonoBehaviour
     public AudioClip sound_attack;
     public int mode;
     /// <summary>
-    /// Declared but not read by the shown code.
+    /// Declared but never read.
     /// </summary>
     float sec;
     public GameObject face;

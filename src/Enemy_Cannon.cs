@@ -7,7 +7,7 @@ public class Enemy_Cannon : MonoBehaviour
     public int health = 5;
     public float speed = 1000;
     /// <summary>
-    /// Assigned in the editor. Not read by the shown code.
+    /// Assigned in the editor, but never read.
     /// </summary>
     public GameObject all;
     int level;
