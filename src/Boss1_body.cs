@@ -39,7 +39,7 @@ public class Boss1_body : MonoBehaviour
 
     // カウント用
     private float sec = 0f;
-    private int tmp = 0;
+    private int facing = 0;
     private bool flag = false;
 
     // 体二つのために必要
@@ -64,15 +64,15 @@ public class Boss1_body : MonoBehaviour
             flag = false;
             // The float range is cast to int, giving 0 to 3. A result of exactly 4 is very
             // unlikely.
-            tmp = (int)Random.Range(0f, 4f);
+            facing = (int)Random.Range(0f, 4f);
             // Index 3 means a yaw of 270 degrees. This is the only facing that fires.
-            main_rotate = Quaternion.Euler(0, tmp * 90, 0);
+            main_rotate = Quaternion.Euler(0, facing * 90, 0);
             audioSource.PlayOneShot(sound_move);
             // リセット
             sec = 0f;
         }
         // 攻撃か箱が出現
-        if (tmp == 3 && sec > change_sec / 2f && !flag)
+        if (facing == 3 && sec > change_sec / 2f && !flag)
         {
             GameObject tmp_obj;
             // ランダム由来
